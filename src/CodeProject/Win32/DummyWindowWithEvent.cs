@@ -21,6 +21,7 @@ namespace CodeProject.Win32
 		public DummyWindowWithEvent()
 		{
 			System.Windows.Forms.CreateParams cp = new System.Windows.Forms.CreateParams();
+			cp.Caption = "";
 			CreateHandle( cp );
 		}
 

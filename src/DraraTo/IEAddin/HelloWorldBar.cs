@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using mshtml;
+using BandObjectLib;
 
 namespace DraraTo.IEAddin
 {
@@ -286,8 +287,8 @@ namespace DraraTo.IEAddin
 				{
 					HTMLFrameElement element = (HTMLFrameElement)activeHTMLElement;
 					_doc = element.contentWindow.document;
-					_activeHTMLElement = doc.activeElement;
-					tag = activeHTMLElement.tagName.ToUpper();
+					_activeHTMLElement = _doc.activeElement;
+					tag = _activeHTMLElement.tagName.ToUpper();
 					if (tag == "FRAME" || tag == "IFRAME")
 						_setSubDocument(_doc, _activeHTMLElement);
 					else
