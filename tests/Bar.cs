@@ -79,10 +79,10 @@ static class Bar
 	public static string Browser(string url)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-		string path = Path.Combine(dir, url.Replace("://", "/"));
+		string path = Path.Combine(dir, url.Replace("//", "/"));
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllText(path, "#!/bin/sh\ntouch '" + path + ".opened'\n");
-		Process.Start("chmod", "+x '" + path + "'").WaitForExit();
+		Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
 		Directory.SetCurrentDirectory(dir);
 		return path + ".opened";
 	}

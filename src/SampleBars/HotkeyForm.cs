@@ -131,6 +131,7 @@ namespace SampleBars
                 pictureBox_Configuration.Text = "Konfiguration";
                 pictureBox_Info.Text = "Info";
                 pictureBox_Help.Text = "Hilfe";
+                toolTip1Str_1 = "Bitte geben Sie einen Suchbegriff ein.";
                 
 
             } else
@@ -158,6 +159,7 @@ namespace SampleBars
                 pictureBox_Configuration.Text = "Configuration";
                 pictureBox_Info.Text = "Info";
                 pictureBox_Help.Text = "Help";
+                toolTip1Str_1 = "Please enter a search term.";
 
             }
         }
@@ -388,6 +390,8 @@ namespace SampleBars
             // Selects the old query so that typing replaces it.
             textBox_Search.SelectAll();
             textBox_Search.Focus();
+            Opacity = 0;
+            fadeIn();
             Show();
             
             this.BringToFront();
@@ -819,9 +823,6 @@ namespace SampleBars
             else if(hotkeyStr.Equals("keyCtrlX"))systemHotkey1.Shortcut = Shortcut.CtrlX;
             else if(hotkeyStr.Equals("keyCtrlY"))systemHotkey1.Shortcut = Shortcut.CtrlY;
             else if(hotkeyStr.Equals("keyCtrlZ"))systemHotkey1.Shortcut = Shortcut.CtrlZ;
-            // This adds another handler on every call, and the designer already added one, so
-            // after n calls a single key press runs systemHotkey1_Pressed n + 1 times.
-            systemHotkey1.Pressed += new EventHandler(systemHotkey1_Pressed);
         }
 
 
