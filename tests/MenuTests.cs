@@ -66,7 +66,7 @@ public class MenuTests
 			ConfigurationForm form = Open<ConfigurationForm>(bar, "pictureBox_Configuration");
 			Click(form, "button_DeleteHistory");
 			Assert.Empty(Configuration.loadHistoryItems());
-			Assert.Equal(0, Bar.Get<TextBox>(bar, "textBox_Search").AutoCompleteCustomSource.Count);
+			Assert.Empty(Bar.Get<TextBox>(bar, "textBox_Search").AutoCompleteCustomSource);
 
 			Bar.Get<TextBox>(form, "textBox_Host").Text = "server1";
 			Click(form, "button_Cancel");
