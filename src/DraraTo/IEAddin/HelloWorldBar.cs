@@ -287,8 +287,8 @@ namespace DraraTo.IEAddin
 				{
 					HTMLFrameElement element = (HTMLFrameElement)activeHTMLElement;
 					_doc = element.contentWindow.document;
-					_activeHTMLElement = _doc.activeElement;
-					tag = _activeHTMLElement.tagName.ToUpper();
+					_activeHTMLElement = doc.activeElement;
+					tag = activeHTMLElement.tagName.ToUpper();
 					if (tag == "FRAME" || tag == "IFRAME")
 						_setSubDocument(_doc, _activeHTMLElement);
 					else
