@@ -17,7 +17,7 @@
 #define WM_HOTKEY 0x0312
 #define MODIFIER_MASKS (Mod1Mask | ControlMask | ShiftMask)
 
-static struct { void *hwnd; int id, modifiers, key; unsigned int keycode, mask; } hotkeys[MAX_HOTKEYS];
+static struct { void *hwnd; int id, modifiers, key; unsigned int keycode; } hotkeys[MAX_HOTKEYS];
 static int hotkeyCount = 0;
 static Display *display = NULL;
 static int displayTried = 0;
@@ -32,6 +32,13 @@ static KeySym keySymOf(int key)
 	if (key == 0x08) return XK_BackSpace;
 	if (key >= 0x25 && key <= 0x28) return XK_Left + (key - 0x25);
 	return NoSymbol;
+}
+
+/* The X modifier mask of Windows' MOD_ALT (1), MOD_CONTROL (2) and MOD_SHIFT (4). */
+static unsigned int maskOf(int modifiers)
+{
+	return (modifiers & 1 ? Mod1Mask : 0) | (modifiers & 2 ? ControlMask : 0)
+		| (modifiers & 4 ? ShiftMask : 0);
 }
 
 static void postHotkey(Window window, int id)
@@ -65,7 +72,7 @@ static void *readKeys(void *unused)
 			if (event.type == KeyPress)
 				for (i = 0; i < hotkeyCount; i++)
 					if (hotkeys[i].keycode == event.xkey.keycode
-						&& hotkeys[i].mask == (event.xkey.state & MODIFIER_MASKS))
+						&& maskOf(hotkeys[i].modifiers) == (event.xkey.state & MODIFIER_MASKS))
 						postHotkey((Window)hotkeys[i].hwnd, hotkeys[i].id);
 		}
 		XUnlockDisplay(display);
@@ -73,6 +80,7 @@ static void *readKeys(void *unused)
 	return NULL;
 }
 
+/* Opens the stand-in's connection and starts its reader on first use, then locks the connection. */
 static void lockDisplay(void)
 {
 	pthread_t reader;
@@ -104,6 +112,7 @@ static void unlockDisplay(void)
 /* Refuses a key combination that is already taken, by any window. */
 int RegisterHotKey(void *hwnd, int id, int modifiers, int key)
 {
+	KeySym symbol = keySymOf(key);
 	int i;
 	for (i = 0; i < hotkeyCount; i++)
 		if (hotkeys[i].modifiers == modifiers && hotkeys[i].key == key)
@@ -116,13 +125,11 @@ int RegisterHotKey(void *hwnd, int id, int modifiers, int key)
 	hotkeys[hotkeyCount].modifiers = modifiers;
 	hotkeys[hotkeyCount].key = key;
 	hotkeys[hotkeyCount].keycode = 0;
-	hotkeys[hotkeyCount].mask = (modifiers & 1 ? Mod1Mask : 0) | (modifiers & 2 ? ControlMask : 0)
-		| (modifiers & 4 ? ShiftMask : 0);
-	if (display && keySymOf(key) != NoSymbol)
+	if (display && symbol != NoSymbol)
 	{
-		hotkeys[hotkeyCount].keycode = XKeysymToKeycode(display, keySymOf(key));
-		XGrabKey(display, hotkeys[hotkeyCount].keycode, hotkeys[hotkeyCount].mask,
-			DefaultRootWindow(display), False, GrabModeAsync, GrabModeAsync);
+		hotkeys[hotkeyCount].keycode = XKeysymToKeycode(display, symbol);
+		XGrabKey(display, hotkeys[hotkeyCount].keycode, maskOf(modifiers), DefaultRootWindow(display),
+			False, GrabModeAsync, GrabModeAsync);
 	}
 	hotkeyCount++;
 	unlockDisplay();
@@ -138,7 +145,8 @@ int UnregisterHotKey(void *hwnd, int id)
 		{
 			lockDisplay();
 			if (display && hotkeys[i].keycode)
-				XUngrabKey(display, hotkeys[i].keycode, hotkeys[i].mask, DefaultRootWindow(display));
+				XUngrabKey(display, hotkeys[i].keycode, maskOf(hotkeys[i].modifiers),
+					DefaultRootWindow(display));
 			hotkeys[i] = hotkeys[--hotkeyCount];
 			unlockDisplay();
 			return 1;
