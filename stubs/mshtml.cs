@@ -88,17 +88,33 @@ namespace mshtml
 		}
 	}
 
-	/// <summary>
-	/// A FRAME or IFRAME; its window holds the framed document.
-	/// </summary>
-	public class HTMLFrameElement : HTMLElementClass
+	public interface IHTMLFrameBase2
 	{
-		public HTMLFrameElement(string tagName, IHTMLDocument2 document) : base(tagName)
+		HTMLWindow2Class contentWindow { get; }
+	}
+
+	/// <summary>
+	/// What a FRAME and an IFRAME share: the window that holds the framed document. An IFRAME is
+	/// no HTMLFrameElement, so only IHTMLFrameBase2 reaches the window of both.
+	/// </summary>
+	public class HTMLFrameBase : HTMLElementClass, IHTMLFrameBase2
+	{
+		protected HTMLFrameBase(string tagName, IHTMLDocument2 document) : base(tagName)
 		{
 			contentWindow = new HTMLWindow2Class(document);
 		}
 
 		public HTMLWindow2Class contentWindow { get; private set; }
+	}
+
+	public class HTMLFrameElement : HTMLFrameBase
+	{
+		public HTMLFrameElement(IHTMLDocument2 document) : base("FRAME", document) {}
+	}
+
+	public class HTMLIFrame : HTMLFrameBase
+	{
+		public HTMLIFrame(IHTMLDocument2 document) : base("IFRAME", document) {}
 	}
 
 	public class HTMLWindow2Class

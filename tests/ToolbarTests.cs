@@ -36,7 +36,7 @@ public class ToolbarTests
 		textArea.caret = 8;
 		HTMLDocumentClass framed = new HTMLDocumentClass();
 		framed.activeElement = textArea;
-		Assert.Equal("two", Bar.Call(Toolbar(new HTMLFrameElement("IFRAME", framed)), "_getBeforeTerm"));
+		Assert.Equal("two", Bar.Call(Toolbar(new HTMLIFrame(framed)), "_getBeforeTerm"));
 	}
 
 	[Fact]
@@ -58,6 +58,16 @@ public class ToolbarTests
 		Bar.Set(toolbar, "_noTermInsertedBack", true);
 		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
 		Assert.Equal("word", field.innerText);
+
+		// A field inside an inline frame gets the terms too.
+		field = Field("TEXTAREA", null, "foo");
+		HTMLDocumentClass framed = new HTMLDocumentClass();
+		framed.activeElement = field;
+		toolbar = Toolbar(new HTMLIFrame(framed));
+		Bar.Set(toolbar, "_beforeTerm", "foo");
+		Bar.Set(toolbar, "_noTermInsertedBack", true);
+		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
+		Assert.Equal("foo word", field.innerText);
 
 		HTMLElementClass div = Field("DIV", null, "text");
 		Bar.Call(Toolbar(div), "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));

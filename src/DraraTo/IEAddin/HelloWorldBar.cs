@@ -285,7 +285,7 @@ namespace DraraTo.IEAddin
 			{
 				try
 				{
-					HTMLFrameElement element = (HTMLFrameElement)activeHTMLElement;
+					IHTMLFrameBase2 element = (IHTMLFrameBase2)activeHTMLElement;
 					_doc = element.contentWindow.document;
 					_activeHTMLElement = doc.activeElement;
 					tag = activeHTMLElement.tagName.ToUpper();
