@@ -216,8 +216,11 @@ namespace SampleBars
 							setDefaultValues(deskbarKey);
 							// The history subkey must exist, because saveHistoryItem and
 							// loadHistoryItems only open it and never create it.
-							deskbarKey.CreateSubKey(HISTORY_KEY);
+							deskbarKey.CreateSubKey(HISTORY_KEY).Close();
+							deskbarKey.Close();
+							ixrerenKey.Close();
 						}
+						softwareKey.Close();
 					}
 				}
 				else
@@ -226,6 +229,7 @@ namespace SampleBars
 					// saved.
 					saveRegKey(Constants.REGKEY_VERSION_NUMBER, 
 						Constants.VERSION_NUMBER);
+					regKey.Close();
 				}
 			} 
 			catch (Exception ex) {
@@ -250,6 +254,7 @@ namespace SampleBars
 				regKey = Registry.CurrentUser.OpenSubKey(path, true);
 				regKey.SetValue(name, value);
 				regKey.Flush();
+				regKey.Close();
 			} 
 			catch (Exception) {}
 		}
@@ -265,7 +270,8 @@ namespace SampleBars
 			{
 				RegistryKey regKey;
 				regKey = Registry.CurrentUser.OpenSubKey(DESKBAR_REGPATH, true);
-				valueStr = regKey.GetValue(name).ToString();
+				using (regKey)
+					valueStr = regKey.GetValue(name).ToString();
 			} 
 			catch (Exception) 
 			{
@@ -297,6 +303,7 @@ namespace SampleBars
 					valueArray[i] = regKey.GetValue(item).ToString();
 					i++;
 				}
+				regKey.Close();
 				return valueArray;
 			} 
 			catch (Exception) {}
@@ -319,6 +326,7 @@ namespace SampleBars
 					regKey.DeleteValue(item);
 					i++;
 				}
+				regKey.Close();
 			} 
 			catch (Exception) {}
 		}

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Diagnostics;
+using System.Windows.Forms;
 using Microsoft.Win32;
 
 namespace SampleBars
@@ -82,7 +83,7 @@ namespace SampleBars
 		/// <param name="text">search text</param>
 		public static void startSearchQuery(string indextype, string text)
 		{
-			// Any failure to start the browser is swallowed, so a failed search gives no feedback.
+			// A failure to start the browser is shown in a message box.
 			try 
 			{
 				// Create uri for browser start and response page representation.
@@ -97,8 +98,9 @@ namespace SampleBars
 					Configuration.getPort() + "/search?type=" + indextype + 
 					"&text=" + Uri.EscapeDataString(text ?? ""));
 			} 
-			catch (Exception) 
+			catch (Exception ex) 
 			{
+				MessageBox.Show(ex.Message);
 			}
 		}
 		#endregion 
