@@ -25,7 +25,7 @@ public class MenuTests
 		using (HotkeyForm bar = Bar.Start())
 		{
 			Bar.PressHotkey(bar);
-			ConfigurationForm form = Open<ConfigurationForm>(bar, "pictureBox_Configuration");
+			ConfigurationForm form = Open<ConfigurationForm>(bar, "menuItem_Configuration");
 			Assert.False(bar.Visible);
 			Assert.Equal("Konfiguration", form.Text);
 			Assert.Equal("localhost", Bar.Get<TextBox>(form, "textBox_Host").Text);
@@ -63,7 +63,7 @@ public class MenuTests
 		Configuration.saveHistoryItem("1", "earlier query");
 		using (HotkeyForm bar = Bar.Start())
 		{
-			ConfigurationForm form = Open<ConfigurationForm>(bar, "pictureBox_Configuration");
+			ConfigurationForm form = Open<ConfigurationForm>(bar, "menuItem_Configuration");
 			Click(form, "button_DeleteHistory");
 			Assert.Empty(Configuration.loadHistoryItems());
 			Assert.Empty(Bar.Get<TextBox>(bar, "textBox_Search").AutoCompleteCustomSource);
@@ -83,11 +83,11 @@ public class MenuTests
 		Configuration.saveRegKey("versiontype", "server");
 		using (HotkeyForm bar = Bar.Start())
 		{
-			InfoForm info = Open<InfoForm>(bar, "pictureBox_Info");
+			InfoForm info = Open<InfoForm>(bar, "menuItem_Info");
 			Assert.Equal("Versionsnummer: 2.6", Bar.Get<Label>(info, "label_Version").Text);
 			Assert.Equal("Ausgabe: server", Bar.Get<Label>(info, "label_Edition").Text);
 			info.Close();
-			Assert.Equal("Hilfe", Open<HelpForm>(bar, "pictureBox_Help").Text);
+			Assert.Equal("Hilfe", Open<HelpForm>(bar, "menuItem_Help").Text);
 		}
 		using (InfoForm info = new InfoForm("en"))
 			Assert.Equal("Edition: server", Bar.Get<Label>(info, "label_Edition").Text);

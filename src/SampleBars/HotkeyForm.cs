@@ -48,9 +48,9 @@ namespace SampleBars
         private TextBox textBox_Search;
         private PictureBox pictureBox6;
         private ContextMenuStrip contextMenuStrip1;
-        private ToolStripMenuItem pictureBox_Configuration;
-        private ToolStripMenuItem pictureBox_Info;
-        private ToolStripMenuItem pictureBox_Help;
+        private ToolStripMenuItem menuItem_Configuration;
+        private ToolStripMenuItem menuItem_Info;
+        private ToolStripMenuItem menuItem_Help;
         private PictureBox pictureBox_IndexType;
         private Label label_SearchIn;
         private ComboBox comboBox_SearchIn;
@@ -128,9 +128,9 @@ namespace SampleBars
                 label_SearchIn.Text = "Suche in";
                 toolTip2.SetToolTip(pictureBox_CloseButton, "Fenster schließen"); 
                 toolTip2.SetToolTip(pictureBox_SearchButton, "Suchen");
-                pictureBox_Configuration.Text = "Konfiguration";
-                pictureBox_Info.Text = "Info";
-                pictureBox_Help.Text = "Hilfe";
+                menuItem_Configuration.Text = "Konfiguration";
+                menuItem_Info.Text = "Info";
+                menuItem_Help.Text = "Hilfe";
                 toolTip1Str_1 = "Bitte geben Sie einen Suchbegriff ein.";
                 
 
@@ -156,9 +156,9 @@ namespace SampleBars
                 label_SearchIn.Text = "Search in";
                 toolTip2.SetToolTip(pictureBox_CloseButton, "Close window");
                 toolTip2.SetToolTip(pictureBox_SearchButton, "Search");
-                pictureBox_Configuration.Text = "Configuration";
-                pictureBox_Info.Text = "Info";
-                pictureBox_Help.Text = "Help";
+                menuItem_Configuration.Text = "Configuration";
+                menuItem_Info.Text = "Info";
+                menuItem_Help.Text = "Help";
                 toolTip1Str_1 = "Please enter a search term.";
 
             }
@@ -170,9 +170,9 @@ namespace SampleBars
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.pictureBox_CloseButton = new System.Windows.Forms.PictureBox();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.pictureBox_Configuration = new System.Windows.Forms.ToolStripMenuItem();
-            this.pictureBox_Info = new System.Windows.Forms.ToolStripMenuItem();
-            this.pictureBox_Help = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuItem_Configuration = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuItem_Info = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuItem_Help = new System.Windows.Forms.ToolStripMenuItem();
             this.pictureBox_LogoLeft = new System.Windows.Forms.PictureBox();
             this.pictureBox_CornerRight = new System.Windows.Forms.PictureBox();
             this.pictureBox_SearchButton = new System.Windows.Forms.PictureBox();
@@ -207,30 +207,30 @@ namespace SampleBars
             this.pictureBox_CloseButton.Click += new System.EventHandler(this.pictureBox_CloseButtonClicked);
             // contextMenuStrip1
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.pictureBox_Configuration,
-            this.pictureBox_Info,
-            this.pictureBox_Help});
+            this.menuItem_Configuration,
+            this.menuItem_Info,
+            this.menuItem_Help});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(151, 70);
             this.contextMenuStrip1.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
-            // pictureBox_Configuration
-            this.pictureBox_Configuration.Image = global::SampleBars.Properties.Resources.preferences;
-            this.pictureBox_Configuration.Name = "pictureBox_Configuration";
-            this.pictureBox_Configuration.Size = new System.Drawing.Size(150, 22);
-            this.pictureBox_Configuration.Text = "Configuration";
-            this.pictureBox_Configuration.Click += new System.EventHandler(this.pictureBox_ConfigurationClicked);
-            // pictureBox_Info
-            this.pictureBox_Info.Image = global::SampleBars.Properties.Resources.info;
-            this.pictureBox_Info.Name = "pictureBox_Info";
-            this.pictureBox_Info.Size = new System.Drawing.Size(150, 22);
-            this.pictureBox_Info.Text = "Info";
-            this.pictureBox_Info.Click += new System.EventHandler(this.pictureBox_Info_Clicked);
-            // pictureBox_Help
-            this.pictureBox_Help.Image = global::SampleBars.Properties.Resources.help;
-            this.pictureBox_Help.Name = "pictureBox_Help";
-            this.pictureBox_Help.Size = new System.Drawing.Size(150, 22);
-            this.pictureBox_Help.Text = "Help";
-            this.pictureBox_Help.Click += new System.EventHandler(this.pictureBox_Help_Clicked);
+            // menuItem_Configuration
+            this.menuItem_Configuration.Image = global::SampleBars.Properties.Resources.preferences;
+            this.menuItem_Configuration.Name = "menuItem_Configuration";
+            this.menuItem_Configuration.Size = new System.Drawing.Size(150, 22);
+            this.menuItem_Configuration.Text = "Configuration";
+            this.menuItem_Configuration.Click += new System.EventHandler(this.menuItem_ConfigurationClicked);
+            // menuItem_Info
+            this.menuItem_Info.Image = global::SampleBars.Properties.Resources.info;
+            this.menuItem_Info.Name = "menuItem_Info";
+            this.menuItem_Info.Size = new System.Drawing.Size(150, 22);
+            this.menuItem_Info.Text = "Info";
+            this.menuItem_Info.Click += new System.EventHandler(this.menuItem_Info_Clicked);
+            // menuItem_Help
+            this.menuItem_Help.Image = global::SampleBars.Properties.Resources.help;
+            this.menuItem_Help.Name = "menuItem_Help";
+            this.menuItem_Help.Size = new System.Drawing.Size(150, 22);
+            this.menuItem_Help.Text = "Help";
+            this.menuItem_Help.Click += new System.EventHandler(this.menuItem_Help_Clicked);
             // pictureBox_LogoLeft
             this.pictureBox_LogoLeft.ContextMenuStrip = this.contextMenuStrip1;
             this.pictureBox_LogoLeft.Image = global::SampleBars.Properties.Resources.quaretra_logo_with_corner;
@@ -733,21 +733,21 @@ namespace SampleBars
         /// <summary>
         /// Hides the bar first so that the opened form is not covered by the topmost bar.
         /// </summary>
-        private void pictureBox_ConfigurationClicked(object sender, EventArgs e)
+        private void menuItem_ConfigurationClicked(object sender, EventArgs e)
         {
             pictureBox_CloseButtonClicked(sender, e);
             ConfigurationForm form = new ConfigurationForm(Configuration.getLanguage(), this);
             form.Show();
         }
 
-        private void pictureBox_Info_Clicked(object sender, EventArgs e)
+        private void menuItem_Info_Clicked(object sender, EventArgs e)
         {
             pictureBox_CloseButtonClicked(sender, e);
             InfoForm form = new InfoForm(Configuration.getLanguage());
             form.Show();
         }
 
-        private void pictureBox_Help_Clicked(object sender, EventArgs e)
+        private void menuItem_Help_Clicked(object sender, EventArgs e)
         {
             pictureBox_CloseButtonClicked(sender, e);
             HelpForm form = new HelpForm(Configuration.getLanguage());
