@@ -271,7 +271,7 @@ namespace SampleBars
             this.pictureBox_EntireForm.Size = new System.Drawing.Size(522, 73);
             this.pictureBox_EntireForm.TabIndex = 15;
             this.pictureBox_EntireForm.TabStop = false;
-            this.pictureBox_EntireForm.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBox_EnfireForm_MouseDown);
+            this.pictureBox_EntireForm.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBox_EntireForm_MouseDown);
             // textBox_Search
             this.textBox_Search.AcceptsReturn = true;
             this.textBox_Search.AcceptsTab = true;
@@ -443,14 +443,14 @@ namespace SampleBars
             tmrFade.Enabled = true;
             tmrFade.Interval = 50;
             tmrFade.SynchronizingObject = this;
-            tmrFade.Elapsed += new System.Timers.ElapsedEventHandler(tmrFade_Colapsed);
+            tmrFade.Elapsed += new System.Timers.ElapsedEventHandler(tmrFadeOut_Elapsed);
         }
 
         /// <summary>
         /// Lowers opacity by 0.05 per tick until it is 0.05 or less, then sets it to fully
         /// transparent.
         /// </summary>
-        private void tmrFade_Colapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void tmrFadeOut_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             Opacity -= 5.0 / 100.0;
             if (Opacity <= (5.0 / 100.0))
@@ -584,7 +584,7 @@ namespace SampleBars
             mouseMoveEntireForm(sender, e);
         }
 
-        private void pictureBox_EnfireForm_MouseDown(object sender, MouseEventArgs e)
+        private void pictureBox_EntireForm_MouseDown(object sender, MouseEventArgs e)
         {
             mouseMoveEntireForm(sender, e);
         }
