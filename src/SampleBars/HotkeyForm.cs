@@ -55,7 +55,7 @@ namespace SampleBars
         private Label label_SearchIn;
         private ComboBox comboBox_SearchIn;
 
-        Boolean ActiveControl;
+        Boolean active;
 
         private string indextypeStr = "all";
 
@@ -65,7 +65,7 @@ namespace SampleBars
         /// </summary>
         public HotkeyForm()
         {
-            ActiveControl = false;
+            active = false;
             InitializeComponent();
             setLanguageStrings(Configuration.getLanguage());
             TopMost = Configuration.isAlwaysOnTop();
@@ -380,7 +380,7 @@ namespace SampleBars
         {
             // Reapplies language, history and always-on-top on every showing, so configuration
             // changes take effect without restarting.
-            ActiveControl = true;
+            active = true;
             reloadHistory();
             setLanguageStrings(Configuration.getLanguage());
             // Rebuilding the list in setLanguageStrings clears the selection, so the remembered
@@ -595,7 +595,7 @@ namespace SampleBars
         private void pictureBox_CloseButtonClicked(object sender, EventArgs e)
         {
             textBox_Search.Select();
-            ActiveControl = false;
+            active = false;
             indextypeStr = getSearchType();
             Hide();
         }
@@ -718,7 +718,7 @@ namespace SampleBars
             if (e.KeyCode == Keys.Escape)
             {
                 textBox_Search.Select();
-                ActiveControl = false;
+                active = false;
                 Hide();
             }
         }
@@ -871,7 +871,7 @@ namespace SampleBars
             if (e.KeyCode == Keys.Escape)
             {
                 textBox_Search.Select();
-                ActiveControl = false;
+                active = false;
                 Hide();
             }
         }
