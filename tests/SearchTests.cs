@@ -63,7 +63,7 @@ public class SearchTests
 			Key(bar, "textBox_Search_KeyDown", Keys.Enter);
 			Assert.False(Bar.Opened(opened));
 			Assert.Single(Configuration.loadHistoryItems());
-			Assert.Equal("Bitte geben Sie einen Suchbegriff ein.", Bar.Get<string>(bar, "toolTip1Str_1"));
+			Assert.Equal("Bitte geben Sie einen Suchbegriff ein.", Bar.Get<string>(bar, "emptyQueryHint"));
 		}
 	}
 

@@ -36,7 +36,7 @@ namespace SampleBars
         
         protected internal System.Timers.Timer tmrFade;
 
-        private string toolTip1Str_1 = "";
+        private string emptyQueryHint = "";
 
         private PictureBox pictureBox_CloseButton;
         private ToolTip toolTip2;
@@ -46,7 +46,7 @@ namespace SampleBars
         private CodeProject.SystemHotkey.SystemHotkey systemHotkey2;
         private PictureBox pictureBox_EntireForm;
         private TextBox textBox_Search;
-        private PictureBox pictureBox6;
+        private PictureBox pictureBox_SearchBorder;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem menuItem_Configuration;
         private ToolStripMenuItem menuItem_Info;
@@ -131,7 +131,7 @@ namespace SampleBars
                 menuItem_Configuration.Text = "Konfiguration";
                 menuItem_Info.Text = "Info";
                 menuItem_Help.Text = "Hilfe";
-                toolTip1Str_1 = "Bitte geben Sie einen Suchbegriff ein.";
+                emptyQueryHint = "Bitte geben Sie einen Suchbegriff ein.";
                 
 
             } else
@@ -159,7 +159,7 @@ namespace SampleBars
                 menuItem_Configuration.Text = "Configuration";
                 menuItem_Info.Text = "Info";
                 menuItem_Help.Text = "Help";
-                toolTip1Str_1 = "Please enter a search term.";
+                emptyQueryHint = "Please enter a search term.";
 
             }
         }
@@ -179,7 +179,7 @@ namespace SampleBars
             this.toolTip2 = new System.Windows.Forms.ToolTip(this.components);
             this.pictureBox_EntireForm = new System.Windows.Forms.PictureBox();
             this.textBox_Search = new System.Windows.Forms.TextBox();
-            this.pictureBox6 = new System.Windows.Forms.PictureBox();
+            this.pictureBox_SearchBorder = new System.Windows.Forms.PictureBox();
             this.pictureBox_IndexType = new System.Windows.Forms.PictureBox();
             this.label_SearchIn = new System.Windows.Forms.Label();
             this.comboBox_SearchIn = new System.Windows.Forms.ComboBox();
@@ -191,7 +191,7 @@ namespace SampleBars
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_CornerRight)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_SearchButton)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_EntireForm)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox_SearchBorder)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_IndexType)).BeginInit();
             this.SuspendLayout();
             // pictureBox_CloseButton
@@ -292,15 +292,15 @@ namespace SampleBars
             this.textBox_Search.Click += new System.EventHandler(this.textBox_Search_Click);
             this.textBox_Search.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox_Search_KeyDown);
             this.textBox_Search.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.textBox_Search_MouseDoubleClick);
-            // pictureBox6
-            this.pictureBox6.BackColor = System.Drawing.Color.White;
-            this.pictureBox6.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pictureBox6.ContextMenuStrip = this.contextMenuStrip1;
-            this.pictureBox6.Location = new System.Drawing.Point(166, 10);
-            this.pictureBox6.Name = "pictureBox6";
-            this.pictureBox6.Size = new System.Drawing.Size(233, 25);
-            this.pictureBox6.TabIndex = 16;
-            this.pictureBox6.TabStop = false;
+            // pictureBox_SearchBorder
+            this.pictureBox_SearchBorder.BackColor = System.Drawing.Color.White;
+            this.pictureBox_SearchBorder.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pictureBox_SearchBorder.ContextMenuStrip = this.contextMenuStrip1;
+            this.pictureBox_SearchBorder.Location = new System.Drawing.Point(166, 10);
+            this.pictureBox_SearchBorder.Name = "pictureBox_SearchBorder";
+            this.pictureBox_SearchBorder.Size = new System.Drawing.Size(233, 25);
+            this.pictureBox_SearchBorder.TabIndex = 16;
+            this.pictureBox_SearchBorder.TabStop = false;
             // pictureBox_IndexType
             this.pictureBox_IndexType.BackColor = System.Drawing.Color.White;
             this.pictureBox_IndexType.Image = global::SampleBars.Properties.Resources.all_new;
@@ -330,7 +330,7 @@ namespace SampleBars
             this.comboBox_SearchIn.Name = "comboBox_SearchIn";
             this.comboBox_SearchIn.Size = new System.Drawing.Size(151, 24);
             this.comboBox_SearchIn.TabIndex = 1;
-            this.comboBox_SearchIn.SelectedIndexChanged += new System.EventHandler(this.comboBox_SearchIn_SelectedIndexChanged_1);
+            this.comboBox_SearchIn.SelectedIndexChanged += new System.EventHandler(this.comboBox_SearchIn_SelectedIndexChanged);
             this.comboBox_SearchIn.Enter += new System.EventHandler(this.comboBox_SearchIn_Enter);
             this.comboBox_SearchIn.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.comboBox_SearchIn_PreviewKeyDown);
             this.comboBox_SearchIn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox_SearchIn_KeyDown);
@@ -352,7 +352,7 @@ namespace SampleBars
             this.Controls.Add(this.pictureBox_CornerRight);
             this.Controls.Add(this.pictureBox_SearchButton);
             this.Controls.Add(this.textBox_Search);
-            this.Controls.Add(this.pictureBox6);
+            this.Controls.Add(this.pictureBox_SearchBorder);
             this.Controls.Add(this.pictureBox_EntireForm);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "HotkeyForm";
@@ -369,7 +369,7 @@ namespace SampleBars
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_CornerRight)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_SearchButton)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_EntireForm)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox_SearchBorder)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_IndexType)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -522,7 +522,7 @@ namespace SampleBars
         {
             if (textBox_Search.Text.Equals(""))
             {
-                toolTip1.Show(toolTip1Str_1, textBox_Search, 2000);
+                toolTip1.Show(emptyQueryHint, textBox_Search, 2000);
             }
             else
             {
@@ -618,7 +618,7 @@ namespace SampleBars
         {
             if (textBox_Search.Text.Equals(""))
             {
-                toolTip1.Show(toolTip1Str_1, textBox_Search, 2000);
+                toolTip1.Show(emptyQueryHint, textBox_Search, 2000);
             }
             else
             {
@@ -694,7 +694,7 @@ namespace SampleBars
             {
                 if (textBox_Search.Text.Equals(""))
                 {
-                    toolTip1.Show(toolTip1Str_1, textBox_Search, 2000);
+                    toolTip1.Show(emptyQueryHint, textBox_Search, 2000);
                 }
                 else
                 {
@@ -832,7 +832,7 @@ namespace SampleBars
             textBox_Search.SelectAll();
         }
 
-        private void comboBox_SearchIn_SelectedIndexChanged_1(object sender, EventArgs e)
+        private void comboBox_SearchIn_SelectedIndexChanged(object sender, EventArgs e)
         {
             showIndexTypePicture(getSearchType());
             
@@ -844,7 +844,7 @@ namespace SampleBars
             {
                 if (textBox_Search.Text.Equals(""))
                 {
-                    toolTip1.Show(toolTip1Str_1, textBox_Search, 2000);
+                    toolTip1.Show(emptyQueryHint, textBox_Search, 2000);
                 }
                 else
                 {
