@@ -153,7 +153,7 @@ namespace SampleBars
 
 		public static string getTransparency()
 		{
-			return loadRegKey("transparency");
+			return loadRegKey(Constants.REGKEY_TRANSPARENCY);
 		}
 
 		/// <summary>
@@ -321,10 +321,8 @@ namespace SampleBars
 				RegistryKey regKey;
 				regKey = Registry.CurrentUser.OpenSubKey(HISTORY_REGPATH, true);
 				string [] valueArray = regKey.GetValueNames();
-				int i = 0;
 				foreach (string item in valueArray) {
 					regKey.DeleteValue(item);
-					i++;
 				}
 				regKey.Close();
 			} 

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using SampleBars;
-using System.Runtime.CompilerServices;
-using System.Drawing.Imaging;
 using CodeProject.SystemHotkey;
 
 namespace SampleBars
