@@ -46,17 +46,17 @@ public class ToolbarTests
 		HelloWorldBar toolbar = Toolbar(field);
 		Bar.Set(toolbar, "_beforeTerm", "bar");
 		Bar.Set(toolbar, "_noTermInsertedBack", true);
-		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "barn", "barrel" }, ";"));
+		Bar.Call(toolbar, "vocabularyExplorer_TermSelect", null, new TermSelectEventArgs(new[] { "barn", "barrel" }, ";"));
 		Assert.Equal("foo bar barn; barrel", field.innerText);
 
 		// Later insertions in the same session begin with the separator; "new line" is CRLF.
-		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "bark" }, "New Line"));
+		Bar.Call(toolbar, "vocabularyExplorer_TermSelect", null, new TermSelectEventArgs(new[] { "bark" }, "New Line"));
 		Assert.Equal("foo bar barn; barrel\r\n bark", field.innerText);
 
 		field = Field("INPUT", "text", "");
 		toolbar = Toolbar(field);
 		Bar.Set(toolbar, "_noTermInsertedBack", true);
-		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
+		Bar.Call(toolbar, "vocabularyExplorer_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
 		Assert.Equal("word", field.innerText);
 
 		// A field inside an inline frame gets the terms too.
@@ -66,11 +66,11 @@ public class ToolbarTests
 		toolbar = Toolbar(new HTMLIFrame(framed));
 		Bar.Set(toolbar, "_beforeTerm", "foo");
 		Bar.Set(toolbar, "_noTermInsertedBack", true);
-		Bar.Call(toolbar, "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
+		Bar.Call(toolbar, "vocabularyExplorer_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
 		Assert.Equal("foo word", field.innerText);
 
 		HTMLElementClass div = Field("DIV", null, "text");
-		Bar.Call(Toolbar(div), "this_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
+		Bar.Call(Toolbar(div), "vocabularyExplorer_TermSelect", null, new TermSelectEventArgs(new[] { "word" }, ","));
 		Assert.Equal("text", div.innerText);
 	}
 

@@ -127,7 +127,7 @@ namespace DraraTo.IEAddin
 			{
 				_vocabularyExplorer = new PV.UI.VocabularyExplorer();
 				_vocabularyExplorer.StartPosition = FormStartPosition.CenterScreen;
-				_vocabularyExplorer.TermSelect += new PV.UI.TermSelectEventHandler(this_TermSelect);
+				_vocabularyExplorer.TermSelect += new PV.UI.TermSelectEventHandler(vocabularyExplorer_TermSelect);
 			}
 			catch (Exception e)
 			{
@@ -142,7 +142,7 @@ namespace DraraTo.IEAddin
 			}
 		}
 
-		private void this_TermSelect(Object obj, PV.UI.TermSelectEventArgs eventArgs)
+		private void vocabularyExplorer_TermSelect(Object obj, PV.UI.TermSelectEventArgs eventArgs)
 		{
 			try
 			{
@@ -211,7 +211,7 @@ namespace DraraTo.IEAddin
 
 		private string _getBeforeTerm()
 		{
-			const int NUM_OF_PRINTABLE_CHAR_NOT_IN_ARGS = 40;
+			const int MAX_CHARS_BEFORE_CARET = 40;
 			string ret = "";
 			try
 			{
@@ -227,7 +227,7 @@ namespace DraraTo.IEAddin
 					doc = _doc;
 					activeHTMLElement = _activeHTMLElement;
 				}
-				int printableCharCount = NUM_OF_PRINTABLE_CHAR_NOT_IN_ARGS;
+				int printableCharCount = MAX_CHARS_BEFORE_CARET;
 				if (activeHTMLElement != null)
 				{
 					tag = activeHTMLElement.tagName.ToUpper();
